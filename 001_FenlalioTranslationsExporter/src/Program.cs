@@ -592,7 +592,7 @@ namespace Fenlalio.Translations.Exporter
                 // makes FirstOrDefault return null, and the exception lands in the outer catch
                 // with nothing written.
                 string screenPath = CreateDirectoryIfNeeded(screenCode, sentences.FirstOrDefault().SentenceCode.Trim(), languageCode);
-                string screenCodePath = string.Format("{0}\\{1}.json", screenPath.Trim(), languageCode.Trim());
+                string screenCodePath = string.Format("{0}{1}{2}.json", screenPath.Trim(), Path.DirectorySeparatorChar, languageCode.Trim());
                 if (File.Exists(screenCodePath))
                 {
                     WriteLog("[TRANSLATOR {0}]: READING FILE: {1}", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), screenCodePath);
@@ -962,8 +962,9 @@ namespace Fenlalio.Translations.Exporter
                     Directory.CreateDirectory("LOGS");
 
                 // Example: a first log at 14:05:09 on 3 March of year Y gives
-                // LOGS\LOG-Y-3-3-14H-5M-9S, relative to the current directory, with no extension.
-                string caminhoDoFicheiroDeLog = string.Format(@"LOGS\LOG-{0}-{1}-{2}-{3}H-{4}M-{5}S", LogDateTime.Year, LogDateTime.Month, LogDateTime.Day, LogDateTime.Hour, LogDateTime.Minute, LogDateTime.Second);
+                // LOGS/LOG-Y-3-3-14H-5M-9S (the platform's separator), relative to the current
+                // directory, with no extension.
+                string caminhoDoFicheiroDeLog = string.Format("LOGS{6}LOG-{0}-{1}-{2}-{3}H-{4}M-{5}S", LogDateTime.Year, LogDateTime.Month, LogDateTime.Day, LogDateTime.Hour, LogDateTime.Minute, LogDateTime.Second, Path.DirectorySeparatorChar);
                 // Values containing braces are fine, but a format string with a literal brace
                 // throws and is reported only to the event log.
                 string stringParaLog = string.Format(stringToFormat, values);
@@ -1014,16 +1015,16 @@ namespace Fenlalio.Translations.Exporter
 
                     StringBuilder str = new StringBuilder(screenCode);
                     str.Remove(index_c, 1);
-                    str.Insert(index_c, '\\');
+                    str.Insert(index_c, Path.DirectorySeparatorChar);
                     tempScreenCode = str.ToString();
                 }
                 else if (screenCode.Contains("."))
                 {
-                    tempScreenCode = screenCode.Replace('.', '\\');
+                    tempScreenCode = screenCode.Replace('.', Path.DirectorySeparatorChar);
                 }
                 else if (screenCode.Contains("_"))
                 {
-                    tempScreenCode = screenCode.Replace('_', '\\');
+                    tempScreenCode = screenCode.Replace('_', Path.DirectorySeparatorChar);
                 }
 
                 // A screen code matching none of the cases leaves tempScreenCode empty, so the
