@@ -10,12 +10,7 @@ namespace Fenlalio.CommonLibrary.Collections
     /// </summary>
     public class CustomList<T> : IEnumerable<T>
     {
-        private readonly List<T> items;
-
-        public CustomList(List<T> items)
-        {
-            this.items = items;
-        }
+        protected readonly List<T> items = new List<T>();
 
         public int Count
         {
@@ -36,33 +31,16 @@ namespace Fenlalio.CommonLibrary.Collections
     /// <summary>
     /// A page of query results.
     /// </summary>
-    public class PagedList<T> : IEnumerable<T>
+    public class PagedList<T> : CustomList<T>
     {
-        private readonly List<T> items = new List<T>();
-
-        public int Count
-        {
-            get { return this.items.Count; }
-        }
-
         public CustomList<T> Items
         {
-            get { return new CustomList<T>(this.items); }
+            get { return this; }
         }
 
         public void Add(T item)
         {
             this.items.Add(item);
-        }
-
-        public IEnumerator<T> GetEnumerator()
-        {
-            return this.items.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return this.GetEnumerator();
         }
     }
 }

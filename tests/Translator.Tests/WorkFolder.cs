@@ -49,7 +49,7 @@ namespace Translator.Tests
         /// </summary>
         public Tuple<string, string> Run(string exe, params string[] args)
         {
-            return this.Start("mono", "\"" + exe + "\" " + string.Join(" ", args), null);
+            return this.Start("mono", "\"" + exe + "\" " + string.Join(" ", args), string.Empty);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Translator.Tests
             {
                 var stdout = process.StandardOutput.ReadToEndAsync();
                 var stderr = process.StandardError.ReadToEndAsync();
-                foreach (char key in keys ?? string.Empty)
+                foreach (char key in keys)
                 {
                     System.Threading.Thread.Sleep(1000);
                     process.StandardInput.Write(key);
