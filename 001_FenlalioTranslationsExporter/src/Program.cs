@@ -599,12 +599,13 @@ namespace Fenlalio.Translations.Exporter
                     try
                     {
                         // Existing entries are read back so that sentences already in the file but
-                        // absent from this run are kept; on a parse failure the list stays empty
-                        // and the file is rebuilt from this run's sentences alone.
+                        // absent from this run are kept; on a parse failure, or an empty file that
+                        // reads as null, the list stays empty and the file is rebuilt from this
+                        // run's sentences alone.
                         allSentencesFile = JsonConvert.DeserializeObject<List<SentenceData>>(File.ReadAllText(screenCodePath), new JsonSerializerSettings
                         {
                             NullValueHandling = NullValueHandling.Ignore
-                        });
+                        }) ?? new List<SentenceData>();
                     }
                     catch (Exception ex)
                     {

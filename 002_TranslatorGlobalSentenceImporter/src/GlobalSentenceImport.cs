@@ -49,7 +49,7 @@ namespace Translator.GlobalSentenceImporter
         /// <summary>
         /// Errors go to stderr and are swallowed, so one failing file does not stop the remaining
         /// ones. An exception skips AfterImport, so "Success!" appears only for files that imported
-        /// without error.
+        /// without error, and the transaction that BeforeImport opened is disposed in the catch.
         /// </summary>
         private static void ImportFromFile(string filePath)
         {
@@ -64,6 +64,11 @@ namespace Translator.GlobalSentenceImporter
             }
             catch (Exception ex)
             {
+                if (BusinessTransaction.CurrentContext != null)
+                {
+                    BusinessTransaction.CurrentContext.Dispose();
+                }
+
                 Console.Error.WriteLine(ex.Message);
                 Console.Error.WriteLine(ex.StackTrace);
             }

@@ -52,6 +52,11 @@ namespace Translator.Tests
                 asset = ReadJson(work, "Translations", "30", "ASSET", "MANAGEMENT", "en.json");
                 Assert.Equal("Save all", (string)asset["SAVE"]["Label"]);
                 Assert.Equal("Cancel", (string)asset["CANCEL"]["Label"]);
+
+                File.WriteAllText(work.PathOf("Translations", "30", "ASSET", "MANAGEMENT", "pt.json"), string.Empty);
+                work.Run(WorkFolder.Exporter, "1");
+
+                Assert.Equal("Gravar", (string)ReadJson(work, "Translations", "30", "ASSET", "MANAGEMENT", "pt.json")["SAVE"]["Label"]);
             }
         }
 
