@@ -63,7 +63,7 @@ namespace Translator.Tests
             {
                 work.Execute("INSERT INTO Language (Code, IsActive) VALUES ('en', 1), ('pt', 1);");
 
-                work.Run(WorkFolder.Importer, Path.Combine(WorkFolder.Root, "002_TranslatorGlobalSentenceImporter", "example.gg"));
+                work.Run(WorkFolder.Importer, Path.Combine(WorkFolder.Root, "Translator.GlobalSentenceImporter", "example.gg"));
                 work.Run(WorkFolder.Exporter, "1");
 
                 JObject save = (JObject)JArray.Parse(File.ReadAllText(work.PathOf("Translations", "30", "ASSET", "MANAGEMENT", "pt.json"))).Single();

@@ -14,9 +14,9 @@ namespace Translator.Tests
     {
         public static readonly string Root = FindRoot();
 
-        public static readonly string Exporter = Path.Combine(Root, "001_FenlalioTranslationsExporter", "bin", "Debug", "net48", "Fenlalio.Translations.Exporter.exe");
+        public static readonly string Exporter = Path.Combine(Root, "Fenlalio.Translations.Exporter", "bin", "Debug", "net48", "Fenlalio.Translations.Exporter.exe");
 
-        public static readonly string Importer = Path.Combine(Root, "002_TranslatorGlobalSentenceImporter", "bin", "Debug", "net48", "Translator.GlobalSentenceImporter.exe");
+        public static readonly string Importer = Path.Combine(Root, "Translator.GlobalSentenceImporter", "bin", "Debug", "net48", "Translator.GlobalSentenceImporter.exe");
 
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "translator-" + Guid.NewGuid().ToString("N"));
 
