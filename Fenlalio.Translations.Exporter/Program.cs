@@ -134,7 +134,7 @@ namespace Fenlalio.Translations.Exporter
         /// <summary>
         /// Checks the required configurations.
         /// </summary>
-        private static void CkeckConfigurations()
+        private static void CheckConfigurations()
         {
             // translationsPath is built by Path.Combine at type initialization and is never empty
             // here; a missing StaticContentPath setting throws earlier, while the type is being
@@ -173,7 +173,7 @@ namespace Fenlalio.Translations.Exporter
             try
             {
                 // Method responsible for call the verification of the keys.
-                Program.CkeckConfigurations();
+                Program.CheckConfigurations();
 
                 //If the file does not exist, it creates a new one
                 if (!File.Exists(fileHelper))
@@ -553,10 +553,10 @@ namespace Fenlalio.Translations.Exporter
         /// <summary>
         /// Gets the path for the specific server.
         /// </summary>
-        /// <param name="serverIP">Paths Root.</param>
-        /// <param name="translationsPath">Server Path.</param>
+        /// <param name="serverIP">Destination server.</param>
+        /// <param name="basePath">Base path.</param>
         /// <returns>Static Content Path.</returns>
-        private static string getPathForSpecificServer(string serverIP, string translationsPath)
+        private static string getPathForSpecificServer(string serverIP, string basePath)
         {
             #region Behaviour
 
@@ -566,10 +566,10 @@ namespace Fenlalio.Translations.Exporter
 
             #endregion Behaviour
 
-            string path = Path.GetFullPath(translationsPath).Substring(Path.GetPathRoot(translationsPath).Length);
+            string path = Path.GetFullPath(basePath).Substring(Path.GetPathRoot(basePath).Length);
             // Only a local drive root such as "C:\" becomes "C"; a UNC root holds no ":\" and
             // passes through unchanged into the share name.
-            string drive = Path.GetPathRoot(translationsPath).Replace(":\\", "");
+            string drive = Path.GetPathRoot(basePath).Replace(":\\", "");
             return Path.Combine("\\\\" + serverIP, drive + "$", path);
         }
 
@@ -991,9 +991,9 @@ namespace Fenlalio.Translations.Exporter
         /// </summary>
         /// <param name="screenCode">Screen code.</param>
         /// <param name="sentenceCode">Sentence code.</param>
-        /// <param name="countryCode">Language code.</param>
+        /// <param name="languageCode">Language code.</param>
         /// <returns>Path of the created directory.</returns>
-        private static string CreateDirectoryIfNeeded(string screenCode, string sentenceCode, string countryCode)
+        private static string CreateDirectoryIfNeeded(string screenCode, string sentenceCode, string languageCode)
         {
             try
             {
