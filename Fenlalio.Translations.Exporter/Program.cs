@@ -86,8 +86,8 @@ namespace Fenlalio.Translations.Exporter
                 {
                     using (ConfigurationServiceClient configurationServiceClient = new ConfigurationServiceClient())
                     {
-                        Fenlalio.CommonLibrary.Services.Contracts.Configuration.GetDeployedApplicationInfoRequestMessage getDeployedApplicationInfoRequestMessage = new Fenlalio.CommonLibrary.Services.Contracts.Configuration.GetDeployedApplicationInfoRequestMessage(CreateBusinessTransaction());
-                        Fenlalio.CommonLibrary.Services.Contracts.Configuration.GetDeployedApplicationInfoResponseMessage getDeployedApplicationInfoResponseMessage = configurationServiceClient.GetDeployedApplicationInfo(getDeployedApplicationInfoRequestMessage);
+                        GetDeployedApplicationInfoRequestMessage getDeployedApplicationInfoRequestMessage = new GetDeployedApplicationInfoRequestMessage(CreateBusinessTransaction());
+                        GetDeployedApplicationInfoResponseMessage getDeployedApplicationInfoResponseMessage = configurationServiceClient.GetDeployedApplicationInfo(getDeployedApplicationInfoRequestMessage);
 
                         if (getDeployedApplicationInfoResponseMessage.QueryResult != null && getDeployedApplicationInfoResponseMessage.QueryResult.Count > 0)
                         {
@@ -219,7 +219,7 @@ namespace Fenlalio.Translations.Exporter
                 // The message and stack trace go to the event log as two separate entries; only
                 // the message is written to the log file.
                 EventLog.WriteEntry("Translator.ClientSentenceExporter", string.Format("Error: {0}", ex.Message));
-                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
             }  
         }
 
@@ -322,7 +322,7 @@ namespace Fenlalio.Translations.Exporter
                     catch (Exception ex)
                     {
                         WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                        EventLog.WriteEntry("Translator.ClientSentenceExporter.gen", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                        EventLog.WriteEntry("Translator.ClientSentenceExporter.gen", ex.StackTrace, EventLogEntryType.Error);
                     }
                 }
             }
@@ -389,7 +389,7 @@ namespace Fenlalio.Translations.Exporter
                                     catch (Exception ex)
                                     {
                                         WriteLog("[ERROR][TRANSLATOR {0}]: {1} | CopyJsonToServers 1 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                                     }
                                 }
 
@@ -410,7 +410,7 @@ namespace Fenlalio.Translations.Exporter
                                         {
                                             WriteLog("[ERROR][TRANSLATOR {0}]: {1} | CopyJsonToServers 2 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
                                             EventLog.WriteEntry("Translator.ClientSentenceExporter", string.Format("Error: {0}", ex.Message));
-                                            EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                                            EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                                         }
                                     }
                                 }
@@ -422,7 +422,7 @@ namespace Fenlalio.Translations.Exporter
                     catch (Exception ex)
                     {
                         WriteLog("[ERROR][TRANSLATOR {0}]: {1} | CopyJsonToServers 3 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                     }
                 }
             }
@@ -489,9 +489,7 @@ namespace Fenlalio.Translations.Exporter
                                     if (total >= 2)
                                     {
                                         string[] words = s.SentenceCode.Split('_');
-                                        // This always evaluates to 2, whatever the value of total,
-                                        // so the loop below joins exactly two words.
-                                        int take = total + 2 - total;
+                                        int take = 2;
 
                                         s.ScreenCode = "";
                                         for (int i = 0; i < take; i++)
@@ -513,7 +511,7 @@ namespace Fenlalio.Translations.Exporter
                             catch (Exception ex)
                             {
                                 WriteLog("[ERROR][TRANSLATOR {0}]: {1} | GenerateJson 1 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                             }
                         }
 
@@ -528,7 +526,7 @@ namespace Fenlalio.Translations.Exporter
                             catch (Exception ex)
                             {
                                 WriteLog("[ERROR][TRANSLATOR {0}]: {1} | GenerateJson 2 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                             }
                         }
                     }
@@ -536,7 +534,7 @@ namespace Fenlalio.Translations.Exporter
                 catch (Exception ex)
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | GenerateJson 3 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
 
                 currentLanguageCount++;
@@ -636,7 +634,7 @@ namespace Fenlalio.Translations.Exporter
                     catch (Exception ex)
                     {
                         WriteLog("[ERROR][TRANSLATOR {0}]: {1} | AppendScreenSentencesToFile 1 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                     }
                 }
 
@@ -691,7 +689,7 @@ namespace Fenlalio.Translations.Exporter
                     catch (Exception ex)
                     {
                         WriteLog("[ERROR][TRANSLATOR {0}]: {1} | AppendScreenSentencesToFile 3 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                     }
 
                     i++;
@@ -705,7 +703,7 @@ namespace Fenlalio.Translations.Exporter
             catch (Exception ex)
             {
                 WriteLog("[ERROR][TRANSLATOR {0}]: {1} | AppendScreenSentencesToFile 4 | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
             }
         }
 
@@ -761,7 +759,7 @@ namespace Fenlalio.Translations.Exporter
                 catch (Exception ex)
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
             }
 
@@ -774,7 +772,7 @@ namespace Fenlalio.Translations.Exporter
         /// <returns>New BusinessTransaction.</returns>
         private static BusinessTransaction CreateBusinessTransaction()
         {
-            string transactionCode = typeof(Fenlalio.Translator.Entities.Core.Sentence).FullName;
+            string transactionCode = typeof(Sentence).FullName;
 
             ApplicationInfo applicationInfo = new ApplicationInfo
             {
@@ -782,20 +780,18 @@ namespace Fenlalio.Translations.Exporter
                 ClientApplicationDateTime = DateTime.UtcNow
             };
 
-            CommonLibrary.BusinessTransactions.BusinessTransaction businessTransaction = new CommonLibrary.BusinessTransactions.BusinessTransaction(
+            return new BusinessTransaction(
                 transactionCode,
                 applicationInfo,
-                new CommonLibrary.BusinessTransactions.SessionInfo
+                new SessionInfo
                 {
                     ResponsibleUser = CommonSettings.SystemUserCode,
                     LoggedCompanyCode = CommonSettings.SystemCompanyCode,
                     CultureCode = System.Globalization.CultureInfo.CurrentCulture.Name,
                 },
-                new CommonLibrary.BusinessTransactions.ProcessInfo(),
+                new ProcessInfo(),
                 false
             );
-
-            return businessTransaction;
         }
 
         /// <summary>
@@ -832,7 +828,7 @@ namespace Fenlalio.Translations.Exporter
                 catch (Exception ex)
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
             }
 
@@ -861,7 +857,7 @@ namespace Fenlalio.Translations.Exporter
                 catch (Exception ex)
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
             }
 
@@ -879,7 +875,7 @@ namespace Fenlalio.Translations.Exporter
                 catch (Exception ex)
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
             }
         }
@@ -904,7 +900,7 @@ namespace Fenlalio.Translations.Exporter
                     catch (Exception ex)
                     {
                         WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                        EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                     }
                 }
             }
@@ -936,7 +932,7 @@ namespace Fenlalio.Translations.Exporter
                         catch (Exception ex)
                         {
                             WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                            EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                            EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                         }
                     }
 
@@ -945,7 +941,7 @@ namespace Fenlalio.Translations.Exporter
                 catch (Exception ex)
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
             }
         }
@@ -1044,7 +1040,7 @@ namespace Fenlalio.Translations.Exporter
             catch (Exception ex)
             {
                 WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
-                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 return null;
             }
         }
@@ -1111,7 +1107,7 @@ namespace Fenlalio.Translations.Exporter
                 {
                     WriteLog("[ERROR][TRANSLATOR {0}]: {1} | MORE DETAILS IN EVENTVIEWER ", DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss"), ex.Message);
                     EventLog.WriteEntry("Translator.ClientSentenceExporter", string.Format("File with error: {0}", currentFilePath));
-                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace.ToString(), EventLogEntryType.Error);
+                    EventLog.WriteEntry("Translator.ClientSentenceExporter", ex.StackTrace, EventLogEntryType.Error);
                 }
             }
             while (enumerator.MoveNext());
